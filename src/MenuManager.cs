@@ -29,7 +29,7 @@ public partial class MenuManager : MonoBehaviour
 	public int credtsButtonState;
 	public int exitGamePanelState;
 	public int resetButtonState;
-	int languageButtonState;
+	int languageButtonState = 1;
 	
 	int totalStarCount;
 	
@@ -426,11 +426,12 @@ public partial class MenuManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Does nothing beyond waiting one frame.
+	/// Waits one frame, then gives the options, social and info buttons their click sound.
 	/// </summary>
 	public IEnumerator Start() 
 	{
 		yield return null;
+		FindAudioSource();
 	}
 
 	
@@ -478,6 +479,87 @@ public partial class MenuManager : MonoBehaviour
 	
 	//********** MENU DETAILS **********//		
 	
+	
+	
+	/// <summary>
+	/// The play button's handler: from the first step it brings in the worlds and moves currentStep
+	/// to 2.
+	/// </summary>
+	public void CallWorlds()
+	{
+		if(currentStep == 1)
+		{
+			currentStep++;
+			
+			logoPanel.StartTransition("Dismiss Back");
+			playButtonPanel.StartTransition("Dismiss Back");
+			
+			mainMenuCameraPenel.StartTransition("Bring In Forward");
+			world_1_Panel.StartTransition("Bring In Forward");
+			world_2_Panel.StartTransition("Bring In Forward");
+			world_3_Panel.StartTransition("Bring In Forward");
+		}
+	}
+	
+	
+	/// <summary>
+	/// Steps the menu back: from a world's levels to the worlds, from the worlds to the first step,
+	/// and at the first step opens the exit panel (state 1) or marks it closed again (state 2).
+	/// </summary>
+	public void Back()
+	{
+		if(currentStep == 3)
+		{
+			currentStep--;
+			
+			if(currentWorldLevel == 1)
+			{
+				world_1_First5_Panel.StartTransition("Dismiss Forward");
+				world_1_Second5_Panel.StartTransition("Dismiss Forward");
+			}
+			else if(currentWorldLevel == 2)
+			{
+				world_2_First5_Panel.StartTransition("Dismiss Forward");
+				world_2_Second5_Panel.StartTransition("Dismiss Forward");
+			}
+			else if(currentWorldLevel == 3)
+			{
+				world_3_First5_Panel.StartTransition("Dismiss Forward");
+				world_3_Second5_Panel.StartTransition("Dismiss Forward");
+			}
+			totalStarCountPanel.StartTransition("Dismiss Forward");
+			
+			mainMenuCameraPenel.StartTransition("Bring In Back");
+			world_1_Panel.StartTransition("Bring In Back");
+			world_2_Panel.StartTransition("Bring In Back");
+			world_3_Panel.StartTransition("Bring In Back");
+		}
+		
+		else if(currentStep == 2)
+		{
+			currentStep--;
+			
+			mainMenuCameraPenel.StartTransition("Dismiss Forward");
+			world_1_Panel.StartTransition("Dismiss Forward");
+			world_2_Panel.StartTransition("Dismiss Forward");
+			world_3_Panel.StartTransition("Dismiss Forward");
+			
+			logoPanel.StartTransition("Bring In Back");
+			playButtonPanel.StartTransition("Bring In Back");
+		}
+		
+		else if(currentStep == 1)
+		{
+			// CloseExitGamePanel has already sent the panel out when it calls this in state 2.
+			if(exitGamePanelState == 1)
+			{
+				exitGamePanel.StartTransition("Bring In Forward");
+				exitGamePanelState++;
+			}
+			else if(exitGamePanelState == 2)
+				exitGamePanelState--;
+		}
+	}
 	
 	
 	public void World_1_Levels()
@@ -778,6 +860,24 @@ public partial class MenuManager : MonoBehaviour
 	
 
 //---------- Info Menu Functions //	
+	
+	public void CallCreditsPanel()
+	{
+		// Same 1/2 toggle as the options panel; the credits scroll only while the panel is open.
+		if(credtsButtonState == 1)
+		{
+			creditsPanel.StartTransition("Bring In Forward");
+			canScroll = true;
+			credtsButtonState++;
+		}
+		
+		else if(credtsButtonState == 2)
+		{
+			creditsPanel.StartTransition("Bring In Back");
+			canScroll = false;
+			credtsButtonState--;
+		}
+	}
 	
 	public void TwitterPage()
 	{
