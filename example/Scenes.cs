@@ -15,7 +15,7 @@ public static class Scenes
 			Engine.AddResource("Gui/World_" + world + "_Unlocked", WorldButton("World_" + world + "_Unlocked", "World_" + world + "_Levels"));
 			Engine.AddResource("Gui/World_" + world + "_Locked", WorldButton("World_" + world + "_Locked", ""));
 		}
-		for(int mission = 1; mission <= 5; mission++)
+		for(int mission = 1; mission <= 4; mission++)
 		{
 			GameObject panel = Engine.Prefab("Mission_" + mission + "_Panel");
 			panel.AddComponent<MissionThresholdValue>();
