@@ -550,14 +550,17 @@ public partial class MenuManager : MonoBehaviour
 		
 		else if(currentStep == 1)
 		{
-			// CloseExitGamePanel has already sent the panel out when it calls this in state 2.
+			// Opens the exit prompt in state 1 and sends it back in state 2.
 			if(exitGamePanelState == 1)
 			{
 				exitGamePanel.StartTransition("Bring In Forward");
 				exitGamePanelState++;
 			}
 			else if(exitGamePanelState == 2)
+			{
+				exitGamePanel.StartTransition("Bring In Back");
 				exitGamePanelState--;
+			}
 		}
 	}
 	

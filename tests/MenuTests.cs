@@ -188,7 +188,10 @@ public class MenuTests
 		Play.Do("tap BackButton");
 		Assert.Equal(2, Menu().exitGamePanelState);
 		Assert.Contains("ExitGamePanel: Bring In Forward", Engine.Log);
-		Play.Do("tap QuitNo");
+		Play.Do("tap BackButton");
+		Assert.Equal(1, Menu().exitGamePanelState);
+		Assert.Equal("ExitGamePanel: Bring In Back", Engine.Log.Last(l => l.StartsWith("ExitGamePanel")));
+		Play.Do("tap BackButton", "tap QuitNo");
 		Assert.Equal(1, Menu().exitGamePanelState);
 		Assert.Contains("ExitGamePanel: Bring In Back", Engine.Log);
 		Play.Do("tap BackButton", "tap QuitYes");
