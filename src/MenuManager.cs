@@ -504,7 +504,7 @@ public partial class MenuManager : MonoBehaviour
 	
 	/// <summary>
 	/// Steps the menu back: from a world's levels to the worlds, from the worlds to the first step,
-	/// and at the first step opens the exit panel (state 1) or marks it closed again (state 2).
+	/// and at the first step opens the exit panel (state 1) or sends it back (state 2).
 	/// </summary>
 	public void Back()
 	{
