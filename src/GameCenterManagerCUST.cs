@@ -23,6 +23,10 @@ public class GameCenterManagerCUST : MonoBehaviour{
         Prime31.GameCenterManager.playerAuthenticatedEvent += CheckAllAchievement;
     }
 
+    public void OnDestroy(){
+        Prime31.GameCenterManager.playerAuthenticatedEvent -= CheckAllAchievement;
+    }
+
     public void GameCenter (){
         Prime31.GameCenterBinding.showAchievements();
     }

@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour {
 
 	public void RestartLevel(){
 		// Skipped once the level has ended, because EndOfLevel already added this run's active
-		// stats; saving again would count them twice.
+		// stats.
 		if(!endOfLevel) StartCoroutine (SaveActiveVariables());
 	}
 
@@ -200,8 +200,8 @@ public class GameManager : MonoBehaviour {
 	} 
 
 	/// <summary>
-	/// Adds the current run's counters to the saved totals. The run counters are not cleared here,
-	/// so each further call adds them again unless ResetActiveVariables runs first.
+	/// Adds the current run's counters to the saved totals, then clears the run counters, so a
+	/// further call adds only what was counted since.
 	/// </summary>
 	public IEnumerator SaveActiveVariables(){
 
@@ -222,6 +222,7 @@ public class GameManager : MonoBehaviour {
 		PlayerPrefs.SetInt("ReachWithoutStepCount", savedCompleteWithoutStepCount);
 		PlayerPrefs.SetInt("GlideTime", (int)savedGlideTime);
 		PlayerPrefs.SetInt("HitWoodenHammerCount", savedHitWoodenHammerCount);
+		ResetActiveVariables();
 
 		yield return null;
 	}

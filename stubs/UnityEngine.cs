@@ -67,6 +67,7 @@ namespace UnityEngine
 		{
 			List<GameObject> old = objects.Where(o => o.InScene).ToList();
 			foreach(MonoBehaviour behaviour in Behaviours(old)) Call(behaviour, "OnDisable");
+			foreach(MonoBehaviour behaviour in Behaviours(old)) Call(behaviour, "OnDestroy");
 			foreach(GameObject o in old) o.alive = false;
 			objects.RemoveAll(o => !o.alive);
 			routines.Clear();

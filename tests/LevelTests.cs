@@ -75,10 +75,14 @@ public class LevelTests
 		Play.Do("post RestartLevel");
 		Assert.Equal(4, Play.Pref("StopCount"));
 		Play.Do("post LoadMainMenu");
-		Assert.Equal(8, Play.Pref("StopCount"));
+		Assert.Equal(4, Play.Pref("StopCount"));
+		Game().stopCount++;
 		Play.Do("pause");
-		Assert.Equal(12, Play.Pref("StopCount"));
+		Assert.Equal(5, Play.Pref("StopCount"));
 		Assert.Null(Play.Pref("TotalBluestoneCount"));
+		Game().stopCount++;
+		Play.Do("pause", "post EndOfLevel");
+		Assert.Equal(6, Play.Pref("StopCount"));
 	}
 
 	[Fact]
