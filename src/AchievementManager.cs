@@ -10,7 +10,7 @@ using System.Collections;
 [Serializable]
 public class AchievementManager : MonoBehaviour {
 	private GameManager gameManager;
-	private string achievementNameTemp = "Achievement_" ; 
+	private string achievementNamePrefix = "Achievement_" ; 
 	private bool completeWorld_1 ; 
 	private bool completeWorld_2 ; 
 	private bool completeWorld_3 ; 
@@ -92,17 +92,12 @@ public class AchievementManager : MonoBehaviour {
 	/// counts as earned.
 	/// </summary>
 	public virtual bool CheckAchievement(int achievementID ) {
-		bool   achievementAchieved;
-		achievementAchieved = false ;
-
 		// Pads to two digits: 5 gives "05", 12 gives "12". The same padded string is the Game
 		// Center ID passed to reportAchievement.
-		string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-		string achievementName = (achievementNameTemp + tempID.ToString());
+		string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+		string achievementName = achievementNamePrefix + paddedID;
 
-        achievementAchieved = PlayerPrefs.HasKey(achievementName)? true : false;
-
-        return achievementAchieved;
+        return PlayerPrefs.HasKey(achievementName);
 	}
 	public virtual void CheckGameManager() {
 		// Each total is the current-run counter plus the saved counter. Thresholds are compared
@@ -236,18 +231,17 @@ public class AchievementManager : MonoBehaviour {
 	public virtual bool PostAchievement(int achievementID , int currentValue , int targetValue ) {
 		// The value is clamped so the percentage never passes 100.
 		currentValue = Mathf.Min(currentValue, targetValue);
-		bool   achievementAchieved;
-		achievementAchieved = false ;
+		bool achievementAchieved;
 		// Integer division floors the result: 137 of 300 gives 13700 / 300 = 45.
 		int achievementPercentage = Mathf.FloorToInt(100 * currentValue / targetValue);
-		string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-        string achievementName = (achievementNameTemp + tempID.ToString());
+		string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+        string achievementName = achievementNamePrefix + paddedID;
 		string hasNotSendedName = (achievementName + "_HasNotSended");
 		string percentageName = (achievementName + "_Percentage");
 		// The percentage is stored so AchievementManagerMenu can re-send it later.
 		PlayerPrefs.SetInt(percentageName, achievementPercentage);
 		if (Prime31.GameCenterBinding.isPlayerAuthenticated()) {
-        	Prime31.GameCenterBinding.reportAchievement(tempID, achievementPercentage);
+        	Prime31.GameCenterBinding.reportAchievement(paddedID, achievementPercentage);
         } else {
         	// Marks the report as pending. AchievementManagerMenu re-sends it after authentication
         	// and clears the mark.
@@ -309,14 +303,11 @@ public class AchievementManager : MonoBehaviour {
 	}
 	public virtual bool CheckStarSave(int levelNumber ) {
 		string levelName = ("Level_" + levelNumber.ToString());
-		bool   isHaveStar1 = PlayerPrefs.HasKey(levelName + "_Star_1");
-		bool   isHaveStar2 = PlayerPrefs.HasKey(levelName + "_Star_2");
-		bool   isHaveStar3 = PlayerPrefs.HasKey(levelName + "_Star_3");
-		bool   has3StarInLevel;
-		has3StarInLevel = false ;
+		bool hasStar1 = PlayerPrefs.HasKey(levelName + "_Star_1");
+		bool hasStar2 = PlayerPrefs.HasKey(levelName + "_Star_2");
+		bool hasStar3 = PlayerPrefs.HasKey(levelName + "_Star_3");
 		// All three "_Star_N" keys must exist. Only presence is tested.
-		has3StarInLevel = isHaveStar1 == true && isHaveStar2 != false && isHaveStar3 != false;
-		return has3StarInLevel;
+		return hasStar1 && hasStar2 && hasStar3;
 	}
 	public virtual void OnApplicationPause (bool pause ) {
 		// Progress is flushed when the app is backgrounded.

@@ -9,16 +9,14 @@ using Prime31;
 /// </summary>
 [Serializable]
 public class AchievementManagerMenu : MonoBehaviour {
-	private string achievementNameTemp = "Achievement_" ; 
+	private string achievementNamePrefix = "Achievement_" ; 
 	private bool readAllCreditsInfo ; 
 	public virtual void Awake () {
 		// Starts authentication. Queued reports are flushed in CheckAllAchievement when
 		// playerAuthenticatedEvent fires.
 		GameCenterBinding.authenticateLocalPlayer();
 		GameCenterBinding.showCompletionBannerForAchievements();
-		int achievementID;
-		achievementID = 22;
-		readAllCreditsInfo = CheckAchievement(achievementID);
+		readAllCreditsInfo = CheckAchievement(22);
 	}
 	public virtual void Start () {
 		// Unsubscribed in OnDisable so the static event does not call a destroyed object.
@@ -59,11 +57,11 @@ public class AchievementManagerMenu : MonoBehaviour {
 	/// The work runs on the call itself.
 	/// </summary>
 	public virtual IEnumerator ReadAllCreditsInfo () {
-		if(readAllCreditsInfo==false) {
+		if(!readAllCreditsInfo) {
 			readAllCreditsInfo = true;
 			int achievementID = 22;
-			string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-			string achievementName = (achievementNameTemp + tempID.ToString());
+			string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+			string achievementName = achievementNamePrefix + paddedID;
 			string hasNotSendedName = (achievementName + "_HasNotSended");
 			string percentageName = (achievementName + "_Percentage");
 			PlayerPrefs.SetInt(achievementName, 1);
@@ -81,53 +79,41 @@ public class AchievementManagerMenu : MonoBehaviour {
         }
 	}
 	public virtual bool CheckAchievement(int achievementID ) {
-		bool   achievementAchieved;
-		achievementAchieved = false ;
+		string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+		string achievementName = achievementNamePrefix + paddedID;
 
-		string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-		string achievementName = (achievementNameTemp + tempID.ToString());
-
-        achievementAchieved = PlayerPrefs.HasKey(achievementName)? true : false;
-
-        return achievementAchieved;
+        return PlayerPrefs.HasKey(achievementName);
 	}
 	public virtual bool CheckAchievementHasNotSended(int achievementID ) {
-		bool   achievementAchieved;
-		achievementAchieved = false ;
-		string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-		string achievementName = (achievementNameTemp + tempID.ToString());
+		string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+		string achievementName = achievementNamePrefix + paddedID;
 		string hasNotSendedName = (achievementName + "_HasNotSended");
         // Any non-zero value means a report is still pending.
-        achievementAchieved = PlayerPrefs.GetInt(hasNotSendedName, 0) == 0? false : true;
-        return achievementAchieved;
+        return PlayerPrefs.GetInt(hasNotSendedName, 0) != 0;
 	}
 	public virtual int CheckAchievementPercentage(int achievementID ) {
-		int achievementPercentage;
-		achievementPercentage = 0;
-		string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-		string achievementName = (achievementNameTemp + tempID.ToString());
+		string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+		string achievementName = achievementNamePrefix + paddedID;
 		string percentageName = (achievementName + "_Percentage");
-		achievementPercentage = PlayerPrefs.GetInt(percentageName, 0);
-		return achievementPercentage;
+		return PlayerPrefs.GetInt(percentageName, 0);
 	}
 	/// <summary>
 	/// Sends the stored percentage, which defaults to 0 when none was saved. It clears the pending
 	/// mark only when authenticated.
 	/// </summary>
 	public virtual bool PostAchievement(int achievementID ) {
-		bool   achievementAchieved;
-		achievementAchieved = false;
-		string tempID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
-		string achievementName = (achievementNameTemp + tempID.ToString());
+		bool achievementSent = false;
+		string paddedID = (achievementID >= 10)? achievementID.ToString() : ("0" + achievementID.ToString());
+		string achievementName = achievementNamePrefix + paddedID;
 		int achievementPercentage = CheckAchievementPercentage(achievementID);
 		string hasNotSendedName = (achievementName + "_HasNotSended");
 
           if (GameCenterBinding.isPlayerAuthenticated()) {
-        	GameCenterBinding.reportAchievement(tempID.ToString() , achievementPercentage);
+        	GameCenterBinding.reportAchievement(paddedID , achievementPercentage);
         	PlayerPrefs.SetInt(hasNotSendedName, 0);
-        	achievementAchieved = true;
+        	achievementSent = true;
         }
-        return achievementAchieved;
+        return achievementSent;
 	}
 	public virtual void GameCenter () {
 		GameCenterBinding.showAchievements();
