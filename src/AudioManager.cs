@@ -11,16 +11,16 @@ public class AudioManager : MonoBehaviour {
 	public AudioSource[] soundFXSource ; 
 	public bool muteSound ; 
 	public virtual void Awake () {
-		muteSound = PlayerPrefs.GetInt("MuteSoundFX", 0) == 0? false : true;
+		muteSound = PlayerPrefs.GetInt("MuteSoundFX", 0) != 0;
 		// When muted, no sources are created. The guards below keep the other methods from
 		// touching the empty slots.
 		if(muteSound == false)	 {
 			for(int i = 0; i < soundFX.Length; i++) {
-				GameObject cross = Instantiate(soundFX[i], Vector3.zero, Quaternion.identity) as GameObject;
-				cross.name = soundFX[i].name;
+				GameObject soundFXObj = Instantiate(soundFX[i], Vector3.zero, Quaternion.identity) as GameObject;
+				soundFXObj.name = soundFX[i].name;
 				// soundFXSource must be sized at least soundFX.Length, since this only fills
 				// existing slots.
-				soundFXSource[i] = (AudioSource)cross.GetComponent(typeof(AudioSource));
+				soundFXSource[i] = (AudioSource)soundFXObj.GetComponent(typeof(AudioSource));
 				soundFXSource[i].mute = muteSound;					
 			}		
 		}

@@ -14,19 +14,17 @@ public class AudioManagerMenu : MonoBehaviour {
 	public bool muteSound ; 
 	public bool muteMusic ; 
 	public virtual void Awake () {
-		int i0;
-		i0 = default(int);
-		muteSound = PlayerPrefs.GetInt("MuteSoundFX", 0) == 0? false : true;
-		muteMusic = PlayerPrefs.GetInt("MuteMusic", 0) == 0? false : true;
-		for(i0 = 0; i0 < soundFX.Length; i0++) {
-			GameObject cross = Instantiate(soundFX[i0], Vector3.zero, Quaternion.identity) as GameObject;
-			cross.name = soundFX[i0].name;
+		muteSound = PlayerPrefs.GetInt("MuteSoundFX", 0) != 0;
+		muteMusic = PlayerPrefs.GetInt("MuteMusic", 0) != 0;
+		for(int i = 0; i < soundFX.Length; i++) {
+			GameObject soundFXObj = Instantiate(soundFX[i], Vector3.zero, Quaternion.identity) as GameObject;
+			soundFXObj.name = soundFX[i].name;
 			// soundFXSource must already have at least soundFX.Length slots.
-			soundFXSource[i0] = (AudioSource)cross.GetComponent(typeof(AudioSource));
-			soundFXSource[i0].mute = muteSound;			
+			soundFXSource[i] = (AudioSource)soundFXObj.GetComponent(typeof(AudioSource));
+			soundFXSource[i].mute = muteSound;			
 		}			
-		GameObject copy  = Instantiate(menuMusic, Vector3.zero, Quaternion.identity) as GameObject;
-		menuMusicSource = (AudioSource)copy.GetComponent(typeof(AudioSource));	
+		GameObject menuMusicObj = Instantiate(menuMusic, Vector3.zero, Quaternion.identity) as GameObject;
+		menuMusicSource = (AudioSource)menuMusicObj.GetComponent(typeof(AudioSource));	
 		menuMusicSource.mute = muteMusic;
 	}
 	
@@ -35,18 +33,14 @@ public class AudioManagerMenu : MonoBehaviour {
 		for(int numOfSound = 0; numOfSound < soundFXSource.Length; numOfSound++) { 
 			soundFXSource[numOfSound].mute = muteSound;
 		} 	
-		int intMute;
-		intMute = default(int);
 		// The value is stored as 1 when muted, 0 otherwise, matching how Awake reads it.
-		intMute = !muteSound? 0 : 1;
+		int intMute = !muteSound? 0 : 1;
 		PlayerPrefs.SetInt("MuteSoundFX", intMute);
 	}
 	public virtual void MuteMusic () {
 		muteMusic = !muteMusic;
 		menuMusicSource.mute = muteMusic;
-		int intMute;
-		intMute = default(int);
-		intMute = !muteMusic? 0 : 1;
+		int intMute = !muteMusic? 0 : 1;
 		PlayerPrefs.SetInt("MuteMusic", intMute);
 	}
 	public virtual void Main () {
