@@ -79,7 +79,7 @@ public partial class MenuManager : MonoBehaviour
 
 	private UIPanel logoPanel;
 	private UIPanel playButtonPanel;
-	private UIPanel mainMenuCameraPenel;
+	private UIPanel mainMenuCameraPanel;
 	private UIPanel backButtonPanel;
 	private UIPanel optionsPanel;
 	private UIPanel resetGamePanel;
@@ -142,7 +142,7 @@ public partial class MenuManager : MonoBehaviour
 									// Find UIPanels & components on scene and assign to External UIPanel Variables //			
 							//----------------------------------------//	
 
-		mainMenuCameraPenel = (UIPanel)GameObject.Find("MainMenuCamera").GetComponent(typeof(UIPanel));
+		mainMenuCameraPanel = (UIPanel)GameObject.Find("MainMenuCamera").GetComponent(typeof(UIPanel));
 		
 		optionsPanel = (UIPanel)GameObject.Find("OptionsPanel").GetComponent(typeof(UIPanel));
 		resetGamePanel = (UIPanel)GameObject.Find("ResetGamePanel").GetComponent(typeof(UIPanel));
@@ -240,10 +240,10 @@ public partial class MenuManager : MonoBehaviour
 		
 		Vector3 playButtonScreen; 
 		Vector3 logoScreen; 
-		Vector3 leftCorner;
-		Vector3 rightCornerPoint;
-		Vector3 leftCornerPoint_;
-		Vector3 rightCorner;
+		Vector3 topLeftCorner;
+		Vector3 topRightCorner;
+		Vector3 bottomLeftCorner;
+		Vector3 bottomRightCorner;
 		
 		
 		// Depth in front of guiCam used for every screen-to-world conversion below, so all anchors
@@ -260,22 +260,22 @@ public partial class MenuManager : MonoBehaviour
 		playButtonScreen = guiCam.ScreenToWorldPoint(new Vector3((Screen.width/2), (Screen.height/2)-playButtonZdist, Zval));  // Screen to World Point Transform for Play Button
 		logoScreen = guiCam.ScreenToWorldPoint(new Vector3((Screen.width/2), Screen.height-logoZdist, Zval));   // Screen to World Point Transform for Logo
 		
-		leftCorner = guiCam.ScreenToWorldPoint(new Vector3((XOffSet), Screen.height-XOffSet, Zval));
+		topLeftCorner = guiCam.ScreenToWorldPoint(new Vector3((XOffSet), Screen.height-XOffSet, Zval));
 		// Top-right screen corner, shared by the star counter and the language panel.
-		rightCornerPoint = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, Zval));   // Screen to World Point Transform 
-		leftCornerPoint_ = guiCam.ScreenToWorldPoint(new Vector3(0, 0, Zval));
-		rightCorner = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, 0, Zval));
+		topRightCorner = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, Zval));   // Screen to World Point Transform 
+		bottomLeftCorner = guiCam.ScreenToWorldPoint(new Vector3(0, 0, Zval));
+		bottomRightCorner = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, 0, Zval));
 		
 		
 		
 		
 							// Screen to World Position & Instantiation Transform Implementations 
 		
-		optionsPanelPoint.position = leftCornerPoint_; // Position Transformation for OptionsPanel
-		socialPanelPoint.position = rightCorner; // Position Transformation for SocialPanel
-		infoPanelPoint.position = leftCorner; // Position Transformation for InfoPanel
-		totalStarCountPoint.position = rightCornerPoint; // Position Transformation for TotalStarCountPanel
-		trEnPanelPoint.position = rightCornerPoint; // Position Transformation for TR_EN_Panel
+		optionsPanelPoint.position = bottomLeftCorner; // Position Transformation for OptionsPanel
+		socialPanelPoint.position = bottomRightCorner; // Position Transformation for SocialPanel
+		infoPanelPoint.position = topLeftCorner; // Position Transformation for InfoPanel
+		totalStarCountPoint.position = topRightCorner; // Position Transformation for TotalStarCountPanel
+		trEnPanelPoint.position = topRightCorner; // Position Transformation for TR_EN_Panel
 		
 		
 		
@@ -369,8 +369,7 @@ public partial class MenuManager : MonoBehaviour
 									// Instantiate Logo Panel //			
 							//----------------------------------------//	
 		
-		GameObject logoPanel_ = logoPanelObj as GameObject; // GameObject Assignation from variable
-		GameObject logoPanelInstance = Instantiate(logoPanel_, logoScreen, Quaternion.identity) as GameObject; // Instantiate Logo Panel At The Screen to World Point
+		GameObject logoPanelInstance = Instantiate(logoPanelObj, logoScreen, Quaternion.identity) as GameObject; // Instantiate Logo Panel At The Screen to World Point
 		logoPanel = (UIPanel)logoPanelInstance.GetComponent(typeof(UIPanel)); // Store UIPanel component to "logoPanel" Variable 
 		
 		
@@ -381,8 +380,7 @@ public partial class MenuManager : MonoBehaviour
 									// Instantiate PlayButtonPanel //			
 							//----------------------------------------//	
 		
-		GameObject playButtonPanel_ = playButtonPanelObj as GameObject; // GameObject Assignation from variable
-		GameObject playButtonInstance = Instantiate(playButtonPanel_, playButtonScreen, Quaternion.identity) as GameObject; // Instantiate PlayButton Panel At The Screen to World Point
+		GameObject playButtonInstance = Instantiate(playButtonPanelObj, playButtonScreen, Quaternion.identity) as GameObject; // Instantiate PlayButton Panel At The Screen to World Point
 		playButtonPanel = (UIPanel)playButtonInstance.GetComponent(typeof(UIPanel)); // Store UIPanel component to "playButtonPanel" Variable
 		playButtonObj = playButtonInstance.transform.Find("PlayButtonMenu").gameObject;
 		
@@ -398,11 +396,10 @@ public partial class MenuManager : MonoBehaviour
 									// Instantiate Left Corner Panels //			
 							//----------------------------------------//	
 		
-		leftCornerPoint.position = leftCorner;
+		leftCornerPoint.position = topLeftCorner;
 		
 		// BackButtonPanel
-		GameObject backButtonPanel_ = backButtonPanelObj as GameObject; // GameObject Assignation from variable
-		GameObject backButtonPanelInstance = Instantiate(backButtonPanel_, leftCornerPoint.position, Quaternion.identity) as GameObject; // Instantiate BackButton Panel At The Left Corner Point
+		GameObject backButtonPanelInstance = Instantiate(backButtonPanelObj, leftCornerPoint.position, Quaternion.identity) as GameObject; // Instantiate BackButton Panel At The Left Corner Point
 		backButtonPanelInstance.transform.parent = leftCornerPoint; // Instance Of Prefab is the child object of Left Corner point
 		backButtonPanel = (UIPanel)backButtonPanelInstance.GetComponent(typeof(UIPanel)); // Store UIPanel component to "backButtonPanel" Variable
 	
@@ -466,11 +463,7 @@ public partial class MenuManager : MonoBehaviour
 	/// </summary>
 	public AudioSource FindAudioSource(string audioName)
 	{	
-		AudioSource audioSource = null;
-		
-		audioSource = (AudioSource)GameObject.Find(audioName).GetComponent(typeof(AudioSource));
-		
-		return audioSource;
+		return (AudioSource)GameObject.Find(audioName).GetComponent(typeof(AudioSource));
 	}
 	
 		
@@ -494,7 +487,7 @@ public partial class MenuManager : MonoBehaviour
 			logoPanel.StartTransition("Dismiss Back");
 			playButtonPanel.StartTransition("Dismiss Back");
 			
-			mainMenuCameraPenel.StartTransition("Bring In Forward");
+			mainMenuCameraPanel.StartTransition("Bring In Forward");
 			world_1_Panel.StartTransition("Bring In Forward");
 			world_2_Panel.StartTransition("Bring In Forward");
 			world_3_Panel.StartTransition("Bring In Forward");
@@ -529,7 +522,7 @@ public partial class MenuManager : MonoBehaviour
 			}
 			totalStarCountPanel.StartTransition("Dismiss Forward");
 			
-			mainMenuCameraPenel.StartTransition("Bring In Back");
+			mainMenuCameraPanel.StartTransition("Bring In Back");
 			world_1_Panel.StartTransition("Bring In Back");
 			world_2_Panel.StartTransition("Bring In Back");
 			world_3_Panel.StartTransition("Bring In Back");
@@ -539,7 +532,7 @@ public partial class MenuManager : MonoBehaviour
 		{
 			currentStep--;
 			
-			mainMenuCameraPenel.StartTransition("Dismiss Forward");
+			mainMenuCameraPanel.StartTransition("Dismiss Forward");
 			world_1_Panel.StartTransition("Dismiss Forward");
 			world_2_Panel.StartTransition("Dismiss Forward");
 			world_3_Panel.StartTransition("Dismiss Forward");
@@ -594,7 +587,7 @@ public partial class MenuManager : MonoBehaviour
 			currentWorldLevel = currentLevel;
 			 
 			// First Dismiss Worlds Transition then Bring In WorldPanels
-			mainMenuCameraPenel.StartTransition("Dismiss Back");
+			mainMenuCameraPanel.StartTransition("Dismiss Back");
 			world_1_Panel.StartTransition("Dismiss Back");
 			world_2_Panel.StartTransition("Dismiss Back");
 			world_3_Panel.StartTransition("Dismiss Back");
@@ -714,9 +707,7 @@ public partial class MenuManager : MonoBehaviour
 	/// </summary>
 	public void FindAudioSource()
 	{
-		AudioSource audioSource = null;	
-		
-		audioSource = (AudioSource)GameObject.Find("ButtonClickNormal").GetComponent(typeof(AudioSource));
+		AudioSource audioSource = (AudioSource)GameObject.Find("ButtonClickNormal").GetComponent(typeof(AudioSource));
 		
 		UIButton optionsButton = (UIButton)optionsPanel.gameObject.transform.Find("Options_Button").GetComponent(typeof(UIButton));
 		UIStateToggleBtn musicButton = (UIStateToggleBtn)musicPanel.gameObject.transform.Find("MusicOnOff").GetComponent(typeof(UIStateToggleBtn));
