@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour {
 	public float glideTime;
 	public int hitWoodenHammerCount;
 
-// Savedes
+// Saved
 
 	public int savedStopCount;
 	public int savedBluestoneCount;
@@ -168,7 +168,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void EndOfLevel(){
 		// Counts a level as finished with all three lives only if no life was lost.
-		if(spiritCount == 3) hasThreeLifeCount++;
+		if(spiritCount == defaultSpiritCount) hasThreeLifeCount++;
 
 		endOfLevel = true;
 		
