@@ -96,7 +96,6 @@ public static class Scenes
 		GameObject levelButton = Engine.Prefab("LevelButton");
 		levelButton.AddComponent<UIButton>();
 		levelButton.AddComponent<LevelManager>();
-		levelButton.AddComponent<Collider>();
 		Make("LevelGrid", null).AddComponent<InstantiateLevelObj>().levelObj = levelButton;
 		Make("GameManager_MainMenu", null).AddComponent<GameManager_MainMenu>();
 	}

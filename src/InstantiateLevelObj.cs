@@ -86,11 +86,10 @@ public class InstantiateLevelObj : MonoBehaviour{
 
 		var unlockLevelToString = "Level_"+levelNumber+"Unlock";
 		var unlockLevel = PlayerPrefs.GetInt(unlockLevelToString, 0);
-		Collider colliderLevel = null;
 		var toPosYLevelObj = mainMenuCamera.position.y + yOffset;
 
-		var levelObjInstantied = Instantiate(levelObj,new Vector3(xOffset, toPosYLevelObj, zOffset),Quaternion.identity) as GameObject;
-		levelObjInstantied.name = "Level_"+levelNumber;
+		var levelObjInstantiated = Instantiate(levelObj,new Vector3(xOffset, toPosYLevelObj, zOffset),Quaternion.identity) as GameObject;
+		levelObjInstantiated.name = "Level_"+levelNumber;
 
 		string buttonClickObjName = null;
 		// Level 1 always gets the normal click sound, even with no unlock key saved; any other
@@ -109,16 +108,15 @@ public class InstantiateLevelObj : MonoBehaviour{
 
 		// Needs scene objects named "ButtonClickError" and "ButtonClickNormal", each with an
 		// AudioSource.
-		levelObjInstantied.GetComponent<UIButton>().soundOnClick = GameObject.Find(buttonClickObjName).GetComponent<AudioSource>();
+		levelObjInstantiated.GetComponent<UIButton>().soundOnClick = GameObject.Find(buttonClickObjName).GetComponent<AudioSource>();
 
-		levelManager = levelObjInstantied.GetComponent<LevelManager>();
-		colliderLevel = levelObjInstantied.collider;
+		levelManager = levelObjInstantiated.GetComponent<LevelManager>();
 
 		levelManager.levelNum = levelNumber;
 
 		// Parenting after placement keeps the world position computed above, because the button is
 		// first created with no parent.
-		levelObjInstantied.transform.parent = panelToParent;
+		levelObjInstantiated.transform.parent = panelToParent;
 
 	}
 	

@@ -59,7 +59,7 @@ public class MissionsBoardManager : MonoBehaviour
 	
 	Transform spawnPoint_3 = createdPoint_2.Find("NextMissionSpawnPoint");
 		
-		Transform createdPoint_3 = InstantiateMissionsPanel(mission_1_Panel, spawnPoint_3, scoreManager.star_1_Threshold);	
+		InstantiateMissionsPanel(mission_1_Panel, spawnPoint_3, scoreManager.star_1_Threshold);	
 
 		
 		
@@ -75,8 +75,7 @@ public class MissionsBoardManager : MonoBehaviour
 	/// </summary>
 	public Transform InstantiateMissionsPanel(GameObject missionPanelObj, Transform instantiatedTransform, int thresholdVal)
 	{
-		GameObject instanceHolder = missionPanelObj as GameObject;
-		GameObject instance = Instantiate(instanceHolder, instantiatedTransform.position, Quaternion.identity) as GameObject;
+		GameObject instance = Instantiate(missionPanelObj, instantiatedTransform.position, Quaternion.identity) as GameObject;
 		
 		MissionThresholdValue missionThresholdValue = (MissionThresholdValue)instance.GetComponent(typeof(MissionThresholdValue));
 		missionThresholdValue.missionThresholdValue = thresholdVal;
